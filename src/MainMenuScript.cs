@@ -109,6 +109,8 @@ public class MainMenuScript : MonoBehaviour
 
 	public void FeedbackButton_OnClickListener(GameObject sender)
 	{
+		audioSource.PlayOneShot(clip);
+		AGameUtils.SendFeedbackMail();
 	}
 
 	public void removeAds_OnClickListener(GameObject sender)

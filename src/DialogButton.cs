@@ -1,12 +1,12 @@
 using UnityEngine;
 
 
-public class Button : MonoBehaviour 
+public class DialogButton : MonoBehaviour 
 {		
 	public Sprite texture1;
 	public Sprite texture2;
 	
-	public event System.Action TouchDown_Click_Event;
+	public event System.Action<GameObject> TouchDown_Click_Event;
 	
 	private bool isTouchDown;
 	SpriteRenderer render;
@@ -100,7 +100,7 @@ public class Button : MonoBehaviour
 				{
 					//if so and TouchDown_Click_Event is not null, invoke the Action
                     //by calling this method we will invoke all the function registered with it
-                    TouchDown_Click_Event();
+                    TouchDown_Click_Event(gameObject);
 				}
 			}
 		}
