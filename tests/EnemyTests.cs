@@ -196,4 +196,189 @@ public class EnemyTests : Host
 		Engine.Frame();
 		Assert.True(enemy.firing);
 	}
+
+	Bullet ShootSlowMotionBullet(out Enemy enemy)
+	{
+		player.playerisfiring = false;
+		enemy = MakeEnemy(Enemy.EnemyType.StandAndFire, 10);
+		enemy.transform.GetChild(0).gameObject.AddComponent<SphereCollider>();
+		enemy.isHitInHead = true;
+		player.playerCamera = Make("playerCamera");
+		player.playerCamera.AddComponent<Camera>().enabled = false;
+		var go = Make("bullet", null, 0, 0, -8);
+		go.AddComponent<Rigidbody>();
+		var bullet = go.AddComponent<Bullet>();
+		Make("model", go).AddComponent<MeshRenderer>();
+		Make("bulletCamera", go).AddComponent<Camera>().gameObject.SetActive(false);
+		Make("texture", go).AddComponent<MeshRenderer>().gameObject.SetActive(false);
+		bullet.bulletBloodImpactAudio = With<AudioSource>("bloodAudio").gameObject;
+		bullet.enemyDeathAudio = With<AudioSource>("deathAudio").gameObject;
+		var blood = Make("impactBlood", null, 0, 50);
+		blood.AddComponent<ParticleSystem>();
+		Make("particles", blood).AddComponent<ParticleSystem>();
+		Resources.Add("3D/BulletImpacts/Resources/effects/impactBlood", blood);
+		With<MeshRenderer>("HeadshotText");
+		Engine.Frame();
+		bullet.setTargetObject(enemy.transform.GetChild(0).gameObject);
+		bullet.showCamera();
+		GameConstants.isSlowMotionBullet = true;
+		Engine.Run(0.5f);
+		Assert.False(enemy.isHit);
+		Assert.True(bullet.transform.position.z > -7.5f);
+		Engine.Run(1);
+		Assert.True(enemy.isHit);
+		return bullet;
+	}
+
+	[Fact]
+	public void SlowMotionBulletKillsItsTargetThenHandsTheViewBack()
+	{
+		Enemy enemy;
+		Bullet bullet = ShootSlowMotionBullet(out enemy);
+		Assert.Equal("Death", enemy.GetAnimation());
+		Assert.False(enemy.GetComponent<EnemyFiring>().enemyFireTime.Toggle());
+		Assert.False(GameConstants.isSlowMotionBullet);
+		Assert.True(GameObject.Find("impactBlood(Clone)").particleSystem.isPlaying);
+		Assert.Single(GameObject.Find("deathAudio").audio.played);
+		Assert.Single(GameObject.Find("bloodAudio").audio.played);
+		GameConstants.isFireEnabled = false;
+		Engine.Run(3);
+		Assert.Equal(2f, GameObject.Find("HeadshotText").transform.position.y, 2);
+		Assert.False(bullet.transform.GetChild(0).GetComponent<Camera>().enabled);
+		Assert.True(player.playerCamera.GetComponent<Camera>().enabled);
+		Assert.True(GameConstants.isFireEnabled);
+	}
+
+	[Fact]
+	public void SlowMotionBulletAtTheGameEndCompletesTheMission()
+	{
+		player.isGameEnd = true;
+		Enemy enemy;
+		ShootSlowMotionBullet(out enemy);
+		Engine.Run(2.1f);
+		Assert.Equal("GameOver", Application.loadedLevelName);
+		Assert.True(GameConstants.isMissionCompleted);
+	}
+
+	dynamic MakeGunner<T>(bool bazooka) where T : Enemy, new()
+	{
+		var go = Make("gunner");
+		Make("Sign", Make("body", go)).transform.parent.gameObject.AddComponent<Animation>();
+		Make("camera", go);
+		go.AddComponent<AudioSource>();
+		go.AddComponent<Rigidbody>();
+		var bone = Make("bone", go);
+		bone.AddComponent<Rigidbody>();
+		bone.AddComponent<SphereCollider>();
+		var weapon = Make("enemyWeapon", go);
+		Make("rocket", weapon).AddComponent<Missile>();
+		dynamic gunner = go.AddComponent<T>();
+		gunner.enemyWeapon = weapon.transform;
+		gunner.enemyWeaponSpark = Make("spark", go);
+		if (bazooka) gunner.SetType(Area.AreaType.EnemyWithBazzuka);
+		Engine.Frame();
+		gunner.SetPathPoints(new[] { new Vector3(0, 0, 0), new Vector3(2, 0, 0), new Vector3(4, 0, 0) });
+		return gunner;
+	}
+
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void GunnersWalkTheirPathThenTheTurretFiresAfterTheWarning(bool bazzukaClass)
+	{
+		dynamic gunner = bazzukaClass ? MakeGunner<EnemyWithBazzuka>(false) : MakeGunner<EnemyWithGun>(false);
+		Transform transform = gunner.transform;
+		Engine.Run(3.8f);
+		Assert.False(gunner.isStartFiring);
+		Engine.Run(0.3f);
+		Assert.True(gunner.isStartFiring);
+		Assert.Equal("Idle", transform.GetChild(0).animation.clip.name);
+		Assert.InRange(transform.position.x, 3.9f, 4f);
+		gunner.Fire();
+		GameObject sign = transform.GetChild(0).Find("Sign").gameObject;
+		Assert.True(sign.activeSelf);
+		Engine.Run(2.9f);
+		Assert.Empty(transform.GetComponent<AudioSource>().played);
+		Engine.Run(0.2f);
+		Assert.True(gunner.isFireNow);
+		Assert.False(sign.activeSelf);
+		Engine.Run(2);
+		Assert.False(gunner.isFireNow);
+		int shots = transform.GetComponent<AudioSource>().played.Count;
+		Assert.InRange(shots, 9, 21);
+		Assert.True(player.health < 100);
+		Engine.Run(3);
+		Assert.Equal(shots, transform.GetComponent<AudioSource>().played.Count);
+	}
+
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void BazookaLaunchesOneMissileThatDamagesThePlayer(bool bazzukaClass)
+	{
+		dynamic gunner = bazzukaClass ? MakeGunner<EnemyWithBazzuka>(true) : MakeGunner<EnemyWithGun>(true);
+		Engine.Run(4.1f);
+		gunner.Fire();
+		Engine.Run(7.9f);
+		Assert.Null(GameObject.Find("rocket(Clone)"));
+		Engine.Run(5.1f);
+		Assert.NotNull(GameObject.Find("rocket(Clone)"));
+		Assert.Equal(100f, player.health);
+		Engine.Run(2);
+		Assert.Null(GameObject.Find("rocket(Clone)"));
+		Assert.Equal(90f, player.health);
+		Assert.False(gunner.isFireNow);
+	}
+
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void GunnerDiesOnTheFirstHitAndDropsItsWeapon(bool bazzukaClass)
+	{
+		dynamic gunner = bazzukaClass ? MakeGunner<EnemyWithBazzuka>(true) : MakeGunner<EnemyWithGun>(true);
+		Transform transform = gunner.transform;
+		gunner.decreaseHealth();
+		gunner.decreaseHealth();
+		Engine.Frame();
+		Assert.Equal(1, GameConstants.totalKills);
+		Assert.Equal(1, PlayerPrefs.GetInt("TotalKills"));
+		Assert.False(transform.rigidbody.isKinematic);
+		Assert.False(transform.Find("bone").rigidbody.isKinematic);
+		Assert.Null(transform.Find("bone").GetComponent<SphereCollider>());
+		Assert.Null(transform.Find("enemyWeapon"));
+	}
+
+	class MoveReceiver : MonoBehaviour
+	{
+		public bool moving;
+		void SetMoveEnable(bool enable) { moving = enable; }
+	}
+
+	[Fact]
+	public void LauncherMissileIgnitesOnceThenStartsMovingAfterItsTimer()
+	{
+		var launcher = Make("launcher");
+		var missile = Make("missile", launcher);
+		missile.SetActive(false);
+		var script = missile.AddComponent<LauncherMissile>();
+		var receiver = missile.AddComponent<MoveReceiver>();
+		script.Smoke = Make("smoke", missile);
+		ParticleSystem smoke = script.Smoke.AddComponent<ParticleSystem>();
+		script.timerDuration = 2;
+		missile.SetActive(true);
+		Engine.Frame();
+		Assert.False(script.Smoke.activeSelf);
+		script.StartIgnition();
+		Assert.Null(missile.transform.parent);
+		Assert.True(script.Smoke.activeSelf);
+		Assert.Equal(-15f, smoke.startSpeed);
+		missile.transform.parent = launcher.transform;
+		script.StartIgnition();
+		Assert.Same(launcher.transform, missile.transform.parent);
+		Engine.Run(1.9f);
+		Assert.False(receiver.moving);
+		Engine.Run(0.2f);
+		Assert.True(receiver.moving);
+		Assert.Equal(-1f, smoke.startSpeed);
+	}
 }
