@@ -144,4 +144,76 @@ public class MenuTests : Host
 		Engine.Frame();
 		Assert.Null(clicked);
 	}
+
+	static void BuildLevelSelection()
+	{
+		Program.MainCamera();
+		var script = Make("LevelSelection").AddComponent<LevelSelectionScript>();
+		script.imagesObj = Make("images");
+		script.LevelImages = new GameObject[10];
+		for (int i = 0; i < 10; i++)
+		{
+			script.LevelImages[i] = Box("level" + (i + 1), null, -6.75f + 1.5f * i, 2);
+			script.LevelImages[i].AddComponent<SpriteRenderer>();
+			Make("lock", script.LevelImages[i]);
+		}
+		script.backBtn = Program.Button("backBtn", null, -6, -3);
+		script.driveBtn = Program.Button("driveBtn", null, 6, -3);
+		script.objective = With<TextMesh>("objective").gameObject;
+		script.lockDialog = Make("lockDialog");
+		script.lockDialogOkButton = Program.Button("okButton", script.lockDialog, 0, -1);
+		script.loadingImage = Make("loading");
+		script.loadingImage.SetActive(false);
+		With<SpriteRenderer>("LevelImage");
+	}
+
+	static string Sprite(string name) { return Find(name).GetComponent<SpriteRenderer>().sprite.name; }
+
+	[Fact]
+	public void ClickedLevelIsHighlightedShownAndStoredAndDriveLoadsIt()
+	{
+		Load("LevelSelection", BuildLevelSelection);
+		TextMesh objective = Find("objective").GetComponent<TextMesh>();
+		Assert.Equal(LevelSelection.missionObjectives[0], objective.text);
+		Assert.Null(Find("lock"));
+		Click(Find("level3"));
+		Assert.Equal("03", Sprite("level3"));
+		Assert.Equal("1", Sprite("level1"));
+		Assert.Equal("level-3", Sprite("LevelImage"));
+		Assert.Equal(LevelSelection.missionObjectives[2], objective.text);
+		Assert.Equal(3, PlayerPrefs.GetInt("Level"));
+		Click(Find("driveBtn"));
+		Assert.Equal("Level3", Application.loadedLevelName);
+		Assert.Equal(3, GameConstants.levelNo);
+	}
+
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void BackOrEscapeLoadsTheMainMenu(bool escape)
+	{
+		Load("LevelSelection", BuildLevelSelection);
+		if (escape)
+		{
+			Input.SetKey(KeyCode.Escape, true);
+			Engine.Frame();
+		}
+		else Click(Find("backBtn"));
+		Assert.Equal("MainMenu", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void LockDialogOkClosesItAndTheStripSpringsBackPastItsEnds()
+	{
+		Load("LevelSelection", BuildLevelSelection);
+		Click(Find("okButton"));
+		Assert.Null(Find("lockDialog"));
+		Transform strip = Find("images").transform;
+		strip.position = new Vector3(10, 0, 0);
+		Engine.Run(1.5f);
+		Assert.Equal(0f, strip.position.x, 3);
+		strip.position = new Vector3(-90, 0, 0);
+		Engine.Run(1.5f);
+		Assert.Equal(-76f, strip.position.x, 3);
+	}
 }
