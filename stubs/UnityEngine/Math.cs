@@ -137,6 +137,5 @@ namespace UnityEngine
 		public static int seed { set { generator = new System.Random(value); } }
 		/// <summary>The maximum is left out.</summary>
 		public static int Range(int min, int max) { return max > min ? generator.Next(min, max) : min; }
-		public static float Range(float min, float max) { return min + (float)generator.NextDouble() * (max - min); }
 	}
 }

@@ -105,7 +105,8 @@ namespace UnityEngine
 		public void Play(string name)
 		{
 			clip = GetClip(name);
-			AnimationState state = this[name];
+			// The played clip's state is made here, so that enumerating the animation lists it.
+			this[name].speed = this[name].speed;
 			isPlaying = true;
 		}
 

@@ -16,7 +16,6 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 		public override bool Equals(object o) { return ReferenceEquals(this, o); }
 		public override int GetHashCode() { return base.GetHashCode(); }
-		public override string ToString() { return name; }
 
 		/// <summary>Copies the whole hierarchy with copies of its components; references inside it point at the copies.</summary>
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
