@@ -9,11 +9,13 @@ public class ScreenTests : Host
 	[Fact]
 	public void TimeBarShrinksOverItsDurationWithoutPausedTime()
 	{
+		Screen.height = 960;
 		var timer = With<GameTimer>("timer");
 		timer.SetTimeDuration(20);
 		timer.StartTime();
 		Engine.Run(5);
 		Assert.Equal(150f, GUI.drawn[1].Key.width, 2);
+		Assert.Equal(40f, GUI.drawn[1].Key.height);
 		timer.Pause();
 		Engine.Run(2);
 		timer.Resume();
