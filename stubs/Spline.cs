@@ -12,8 +12,6 @@ public static class Spline
 	public static Vector3 MoveOnPath(Vector3[] points, Vector3 currentPosition, ref float pathPosition, float maxSpeed, float smoothnessFactor, EasingType ease, bool easeIn, bool easeOut)
 	{
 		pathPosition = Mathf.Clamp01(pathPosition + 1f / smoothnessFactor);
-		Vector3 toGoal = iTween.PointOnPath(points, pathPosition) - currentPosition;
-		float step = maxSpeed * Time.deltaTime;
-		return toGoal.magnitude <= step ? currentPosition + toGoal : currentPosition + toGoal.normalized * step;
+		return Vector3.MoveTowards(currentPosition, iTween.PointOnPath(points, pathPosition), maxSpeed * Time.deltaTime);
 	}
 }

@@ -25,10 +25,9 @@ public class hoMove : MonoBehaviour
 		if (waiting > 0) { waiting -= Time.deltaTime; return; }
 		Animation anim = transform.GetChild(0).animation;
 		if (walkAnim != null && anim.clip != walkAnim) anim.Play(walkAnim.name);
-		Vector3 toGoal = pathContainer.GetChild(next).position - transform.position;
-		float step = speed * Time.deltaTime;
-		if (toGoal.magnitude > step) { transform.position += toGoal.normalized * step; return; }
-		transform.position += toGoal;
+		Vector3 goal = pathContainer.GetChild(next).position;
+		transform.position = Vector3.MoveTowards(transform.position, goal, speed * Time.deltaTime);
+		if (Vector3.Distance(transform.position, goal) > 1e-4f) return;
 		if (next == pathContainer.childCount - 1) { goNone = true; return; }
 		if (next < StopAtPoint.Length) waiting = StopAtPoint[next];
 		next++;

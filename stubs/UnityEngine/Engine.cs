@@ -26,9 +26,7 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
-			foreach (var go in objects.ToArray()) go.DestroyNow();
-			destroyQueue.Clear();
-			routines.Clear();
+			ClearScene();
 			scenes.Clear();
 			log.Clear();
 			Resources.added.Clear();
@@ -56,11 +54,11 @@ namespace UnityEngine
 			now += Time.deltaTime;
 			Input.NextFrame();
 			GUI.drawn.Clear();
-			Broadcast("Start", b => !b.started, b => b.started = true);
+			Broadcast("Start");
 			if (Time.deltaTime > 0)
 			{
 				Broadcast("FixedUpdate");
-				foreach (var body in objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Rigidbody>()).ToArray())
+				foreach (var body in Active<Rigidbody>())
 					if (!body.isKinematic) body.transform.position += body.velocity * Time.deltaTime;
 			}
 			Broadcast("Update");
@@ -80,25 +78,36 @@ namespace UnityEngine
 		{
 			string level = pendingLevel;
 			pendingLevel = null;
-			foreach (var go in objects.ToArray()) go.DestroyNow();
-			destroyQueue.Clear();
-			routines.Clear();
+			ClearScene();
 			Application.loadedLevelName = level;
 			levelStart = now;
 			Action build;
 			if (scenes.TryGetValue(level, out build)) build();
 		}
 
+		static void ClearScene()
+		{
+			foreach (var go in objects.ToArray()) go.DestroyNow();
+			destroyQueue.Clear();
+			routines.Clear();
+		}
+
 		internal static void LoadLevel(string name) { pendingLevel = name; }
 
-		static void Broadcast(string message, Func<MonoBehaviour, bool> when = null, Action<MonoBehaviour> before = null)
+		/// <summary>The components of the active objects, taken before a step runs them.</summary>
+		internal static T[] Active<T>() where T : Component
 		{
-			var live = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToArray();
-			foreach (var b in live)
+			return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToArray();
+		}
+
+		static void Broadcast(string message)
+		{
+			foreach (var b in Active<MonoBehaviour>())
 			{
-				// Start comes before a behaviour's first other message.
-				if (!b || !b.enabled || !b.gameObject.activeInHierarchy || (when == null ? !b.started : !when(b))) continue;
-				if (before != null) before(b);
+				if (!b || !b.enabled || !b.gameObject.activeInHierarchy) continue;
+				// Start comes once, before a behaviour's first other message.
+				if (b.started == (message == "Start")) continue;
+				b.started = true;
 				Send(b, message, null);
 			}
 		}

@@ -104,7 +104,7 @@ namespace UnityEngine
 		{
 			direction = direction.normalized;
 			hitInfo = new RaycastHit { distance = float.PositiveInfinity };
-			foreach (var c in Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Collider>()))
+			foreach (var c in Engine.Active<Collider>())
 			{
 				float d;
 				if (c.Hit(origin, direction, out d) && d < hitInfo.distance)
