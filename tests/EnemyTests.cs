@@ -260,7 +260,7 @@ public class EnemyTests : Host
 		Assert.True(GameConstants.isMissionCompleted);
 	}
 
-	dynamic MakeGunner<T>(bool bazooka) where T : Enemy, new()
+	dynamic MakeGunner(bool bazzukaClass, bool bazooka)
 	{
 		var go = Make("gunner");
 		Make("Sign", Make("body", go)).transform.parent.gameObject.AddComponent<Animation>();
@@ -272,7 +272,7 @@ public class EnemyTests : Host
 		bone.AddComponent<SphereCollider>();
 		var weapon = Make("enemyWeapon", go);
 		Make("rocket", weapon).AddComponent<Missile>();
-		dynamic gunner = go.AddComponent<T>();
+		dynamic gunner = bazzukaClass ? (Enemy)go.AddComponent<EnemyWithBazzuka>() : go.AddComponent<EnemyWithGun>();
 		gunner.enemyWeapon = weapon.transform;
 		gunner.enemyWeaponSpark = Make("spark", go);
 		if (bazooka) gunner.SetType(Area.AreaType.EnemyWithBazzuka);
@@ -286,7 +286,7 @@ public class EnemyTests : Host
 	[InlineData(true)]
 	public void GunnersWalkTheirPathThenTheTurretFiresAfterTheWarning(bool bazzukaClass)
 	{
-		dynamic gunner = bazzukaClass ? MakeGunner<EnemyWithBazzuka>(false) : MakeGunner<EnemyWithGun>(false);
+		dynamic gunner = MakeGunner(bazzukaClass, false);
 		Transform transform = gunner.transform;
 		Engine.Run(3.8f);
 		Assert.False(gunner.isStartFiring);
@@ -316,7 +316,7 @@ public class EnemyTests : Host
 	[InlineData(true)]
 	public void BazookaLaunchesOneMissileThatDamagesThePlayer(bool bazzukaClass)
 	{
-		dynamic gunner = bazzukaClass ? MakeGunner<EnemyWithBazzuka>(true) : MakeGunner<EnemyWithGun>(true);
+		dynamic gunner = MakeGunner(bazzukaClass, true);
 		Engine.Run(4.1f);
 		gunner.Fire();
 		Engine.Run(7.9f);
@@ -335,7 +335,7 @@ public class EnemyTests : Host
 	[InlineData(true)]
 	public void GunnerDiesOnTheFirstHitAndDropsItsWeapon(bool bazzukaClass)
 	{
-		dynamic gunner = bazzukaClass ? MakeGunner<EnemyWithBazzuka>(true) : MakeGunner<EnemyWithGun>(true);
+		dynamic gunner = MakeGunner(bazzukaClass, true);
 		Transform transform = gunner.transform;
 		gunner.decreaseHealth();
 		gunner.decreaseHealth();
