@@ -72,6 +72,7 @@ public class LevelSelectionScript : MonoBehaviour
 		}
 		Debug.Log(unlockLevelNum);
 		clickSource = base.gameObject.AddComponent<AudioSource>();
+		touchRect = new Rect(0f, 0f, Screen.width, Screen.height);
 		setLevelDefault();
 		// Hides the lock overlay (first child) on the first num level images, so num must not
 		// exceed LevelImages.Length.
@@ -137,6 +138,7 @@ public class LevelSelectionScript : MonoBehaviour
 				myBtnDownFunctions(hit);
 			}
 		}
+		onScreenTouchObjectTranslateFunction(imagesObj);
 		// GetKey fires every frame while Escape is held, so the scene load may be requested more
 		// than once.
 		if (Input.GetKey(KeyCode.Escape))

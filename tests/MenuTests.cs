@@ -203,12 +203,16 @@ public class MenuTests : Host
 	}
 
 	[Fact]
-	public void LockDialogOkClosesItAndTheStripSpringsBackPastItsEnds()
+	public void LockDialogOkClosesItAndTheStripDragsAndSpringsBackPastItsEnds()
 	{
 		Load("LevelSelection", BuildLevelSelection);
 		Click(Find("okButton"));
 		Assert.Null(Find("lockDialog"));
 		Transform strip = Find("images").transform;
+		Input.SetTouches(new Touch { position = new Vector2(400, 240), deltaPosition = new Vector2(10, 0), phase = TouchPhase.Moved });
+		Engine.Run(0.2f);
+		Input.SetTouches();
+		Assert.Equal(1f, strip.position.x, 3);
 		strip.position = new Vector3(10, 0, 0);
 		Engine.Run(1.5f);
 		Assert.Equal(0f, strip.position.x, 3);
