@@ -25,9 +25,9 @@ public class DeerMovementScript : MonoBehaviour {
 			// movePos must have at least as many entries as deers, or this index throws.
 			Vector3 pos=movePos[i];
             
-			// Travel time comes from the distance between this object and the goal, not from the
-			// deer itself, at 2 units per second: 10 units takes 5 seconds.
-			float distance = Vector3.Distance(this.transform.position, pos);
+			// Travel time comes from the distance between the deer and its goal, at 2 units per
+			// second: 10 units takes 5 seconds.
+			float distance = Vector3.Distance(deer.position, pos);
 			float moveSpeed=2;
         	float time=distance/moveSpeed;
 		    iTween.MoveTo(deer.gameObject, iTween.Hash("position", pos, "time",  time, "easetype", iTween.EaseType.linear));

@@ -77,17 +77,17 @@ public class WorldTests : Host
 	public void DeerWalkToTheirPlacesAtTwoUnitsASecondAndAreKinematic()
 	{
 		var herd = With<DeerMovementScript>("herd");
-		var deer = Make("deer");
+		var deer = Make("deer", null, 4);
 		Make("model", deer).AddComponent<Animation>().Play("Walk");
 		deer.AddComponent<Rigidbody>();
 		deer.AddComponent<DeerAnimator>();
 		herd.deers = new[] { deer.transform };
 		herd.movePos = new[] { new Vector3(10, 0, 0) };
-		Engine.Run(2.54f);
+		Engine.Run(1.54f);
 		Assert.True(deer.GetComponent<Rigidbody>().isKinematic);
 		Assert.False(deer.transform.GetChild(0).animation.isPlaying);
-		Assert.Equal(5f, deer.transform.position.x, 1);
-		Engine.Run(2.6f);
+		Assert.Equal(7f, deer.transform.position.x, 1);
+		Engine.Run(1.6f);
 		Assert.Equal(10f, deer.transform.position.x, 3);
 	}
 
