@@ -205,9 +205,9 @@ public class GameOverScript : MonoBehaviour
 		{
 			// Unlocks the next level only when the player just finished the highest unlocked
 			// level, so replaying an earlier level unlocks nothing.
-			if (PlayerPrefs.GetInt("UnlockedLevel") == PlayerPrefs.GetInt("Level"))
+			if (PlayerPrefs.GetInt("unlockedlevels") == PlayerPrefs.GetInt("Level"))
 			{
-				PlayerPrefs.SetInt("UnlockedLevel", PlayerPrefs.GetInt("UnlockedLevel") + 1);
+				PlayerPrefs.SetInt("unlockedlevels", PlayerPrefs.GetInt("unlockedlevels") + 1);
 			}
 			mAudioSource2 = base.gameObject.AddComponent<AudioSource>();
 			mAudioSource2.clip = levelCompleteClip;

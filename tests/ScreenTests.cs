@@ -212,13 +212,13 @@ public class ScreenTests : Host
 	{
 		PlayerPrefs.SetString("GameOver", "LevelComplete");
 		PlayerPrefs.SetInt("Level", level);
-		PlayerPrefs.SetInt("UnlockedLevel", unlocked);
+		PlayerPrefs.SetInt("unlockedlevels", unlocked);
 		PlayerPrefs.SetInt("Earning", 40);
 		PlayerPrefs.SetInt("TotalEarning", 100);
 		GameConstants.isMissionCompleted = true;
 		GameOverScript results = BuildResults();
 		Engine.Frame();
-		Assert.Equal(unlockedAfter, PlayerPrefs.GetInt("UnlockedLevel"));
+		Assert.Equal(unlockedAfter, PlayerPrefs.GetInt("unlockedlevels"));
 		Assert.True(results.levelComplete.activeSelf);
 		Assert.NotNull(GameObject.Find("LevelComplete"));
 		Assert.Equal(next, results.nextButton.activeSelf);
