@@ -228,6 +228,7 @@ public class GameOverScript : MonoBehaviour
 		totalEarning = PlayerPrefs.GetInt("TotalEarning") + PlayerPrefs.GetInt("Earning");
 		PlayerPrefs.SetInt("TotalEarning", totalEarning);
 		levelTxt.transform.GetComponent<TextMesh>().text = string.Empty + PlayerPrefs.GetInt("Level");
+		PlayerPrefs.SetInt("totalcash", GameConstants.totalCash);
 		PlayerPrefs.Save();
 	}
 

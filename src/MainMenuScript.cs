@@ -54,8 +54,8 @@ public class MainMenuScript : MonoBehaviour
 			MoPubAds.loadAd(MoPubAds._interstitialOnGpEndId);
 			MoPubAds.showBanner();
 		}
-		// Loads the saved cash once per visit to the menu; the results screen changes
-		// GameConstants.totalCash in memory.
+		// Loads the saved cash once per visit to the menu; the results screen saves it as
+		// "totalcash".
 		GameConstants.totalCash = PlayerPrefs.GetInt("totalcash", 0);
 		playButton.GetComponent<DialogButton>().TouchDown_Click_Event += PlayButton_OnClickListener;
 		feedbackButton.GetComponent<DialogButton>().TouchDown_Click_Event += FeedbackButton_OnClickListener;

@@ -164,6 +164,7 @@ public class ScreenTests : Host
 		Assert.Equal("100", TextOf(results.cash));
 		Assert.Equal("60", TextOf(results.perfectText));
 		Assert.Equal("110", TextOf(results.totalCash));
+		Assert.Equal(110, PlayerPrefs.GetInt("totalcash"));
 		Assert.Equal("Clear the farm", TextOf(results.objective));
 		Assert.True(results.levelCompleted.activeSelf && results.restartButton2.activeSelf);
 		Assert.False(results.restartButton.activeSelf || results.levelFailed.activeSelf || results.levelTimeUp.activeSelf);
