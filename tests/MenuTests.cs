@@ -99,6 +99,7 @@ public class MenuTests : Host
 		Engine.Frame();
 		Click(Find("exitDialogYesButton"));
 		Assert.True(Logged("Application.Quit"));
+		Assert.True(Logged("   *****   Unity3D :     OnApplicationQuit()    called"));
 	}
 
 	[Fact]

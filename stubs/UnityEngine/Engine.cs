@@ -233,7 +233,12 @@ namespace UnityEngine
 		public static string loadedLevelName = "";
 		/// <summary>Takes effect at the end of the frame.</summary>
 		public static void LoadLevel(string name) { Engine.LoadLevel(name); }
-		public static void Quit() { Debug.Log("Application.Quit"); }
+		/// <summary>Logged, then OnApplicationQuit is sent to the active behaviours.</summary>
+		public static void Quit()
+		{
+			Debug.Log("Application.Quit");
+			foreach (var b in Engine.Active<MonoBehaviour>()) Engine.Send(b, "OnApplicationQuit", null);
+		}
 		public static void OpenURL(string url) { Debug.Log("Application.OpenURL " + url); }
 	}
 
