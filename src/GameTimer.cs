@@ -31,13 +31,13 @@ public class GameTimer : MonoBehaviour
 	private Rect timebar_rect;
 	
 	// Use this for initialization
-	public GameTimer ()
+	void Awake ()
 	{
 		texture_gameplay_timebar_clock = (Texture2D)Resources.Load("GamePlay/timebar_clock", typeof(Texture2D));
 		texture_gameplay_timebar = (Texture2D)Resources.Load("GamePlay/timebar", typeof(Texture2D));
 		texture_gameplay_timerbar_back = (Texture2D)Resources.Load("GamePlay/timebar_back", typeof(Texture2D));
 
-		// Runs in the constructor, so the timebar texture must load or its width lookup fails.
+		// Runs in Awake, so the timebar texture must load or its width lookup fails.
 		timebar_rect = new Rect(Utils.getX(525), Utils.getY(25), Utils.getX(texture_gameplay_timebar.width), Utils.getY(texture_gameplay_timebar.height));
 	}
 	
@@ -132,8 +132,8 @@ public class GameTimer : MonoBehaviour
 	public void Decrement(float t)
 	{
 		start -= t;
-		// Moving start earlier uses up time; if it goes below zero the timer resets.
-		if (start < 0.0f) reset();
+		// Moving start earlier uses up time; a penalty beyond the time left empties the bar.
+		if (Time.timeSinceLevelLoad - start - paused_seconds > timeDelay) start = Time.timeSinceLevelLoad - paused_seconds - timeDelay;
     }
 		
 	public int GetElapsedTime()

@@ -27,7 +27,9 @@ public class ScreenTests : Host
 		timer.Decrement(1);
 		Assert.Equal(4, timer.GetElapsedTime());
 		timer.Decrement(10);
-		Assert.Equal(0, timer.GetElapsedTime());
+		Assert.Equal(14, timer.GetElapsedTime());
+		timer.Decrement(10);
+		Assert.Equal(20, timer.GetElapsedTime());
 	}
 
 	[Fact]

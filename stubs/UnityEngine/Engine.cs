@@ -275,6 +275,9 @@ namespace UnityEngine
 		/// <summary>Reads the placeholder files under Resources/: a PNG as a texture or sprite of its size, a WAV as a clip.</summary>
 		public static Object Load(string path, Type type)
 		{
+			// As in Unity, no asset loads from a MonoBehaviour's constructor.
+			if (new System.Diagnostics.StackTrace().GetFrames().Any(f => f.GetMethod().IsConstructor && typeof(MonoBehaviour).IsAssignableFrom(f.GetMethod().DeclaringType)))
+				throw new InvalidOperationException("Load is not allowed to be called from a MonoBehaviour constructor");
 			Object asset;
 			if (added.TryGetValue(path, out asset) && (type == null || type.IsInstanceOfType(asset))) return asset;
 			string file = Path.Combine(AppContext.BaseDirectory, "Resources", path);
