@@ -113,6 +113,7 @@ public class Enemy : MonoBehaviour {
                 transform.GetChild(0).localScale =new Vector3( -transform.GetChild(0).transform.localScale.x, transform.GetChild(0).transform.localScale.y, transform.GetChild(0).transform.localScale.z);
                 transform.GetChild(0).animation.Play("run_death");
                 animationName = "run_death";
+                deadEnemyPos = transform.GetChild(0).position;
                 Debug.Log("Animation Name1" + transform.GetChild(0).animation.clip.name);
                 isBulletHit = true;
                 // Here wasHeadShot is already false, so the assignment below leaves it as it was.
@@ -192,7 +193,7 @@ public class Enemy : MonoBehaviour {
     {
         yield return new WaitForSeconds(mydelay);
 
-        if (isHitInHead == false && isHitInBody == false && killByBlast == false)
+        if (isHit == false && isHitInHead == false && isHitInBody == false && killByBlast == false)
         {
             transform.GetComponent<hoMove>().Stop();
             transform.LookAt(target_fps);
@@ -204,12 +205,13 @@ public class Enemy : MonoBehaviour {
         }
     }
     /// <summary>
-    /// Unlike fireIfRunning, this checks no hit flags and leaves animationName and firing
-    /// unchanged.
+    /// Like fireIfRunning, this starts firing only if the enemy is still alive after the delay;
+    /// it leaves animationName and firing unchanged.
     /// </summary>
     IEnumerator enabledFiring()
     {
         yield return new WaitForSeconds(3);
+        if (isHit == true) yield break;
         transform.GetComponent<hoMove>().Stop();
         transform.LookAt(target_fps);
         transform.GetChild(0).animation.Play("Firing");
@@ -353,8 +355,7 @@ public class Enemy : MonoBehaviour {
             wasPaused = true;
         }
 
-        // After a hit the body is pinned to where it died each frame. For run deaths deadEnemyPos
-        // is never set, so it stays at its default of zero.
+        // After a hit the body is pinned to where it died each frame.
         if (isBulletHit == true)
         {
             GameObject body = transform.GetChild(0).gameObject;

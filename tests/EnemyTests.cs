@@ -74,6 +74,32 @@ public class EnemyTests : Host
 		Assert.True(Shots(enemy) > 0);
 	}
 
+	[Theory]
+	[InlineData(Enemy.EnemyType.RunAndFire, 5)]
+	[InlineData(Enemy.EnemyType.Firing, 3)]
+	public void RunningEnemyKilledBeforeItsDelayStaysDead(Enemy.EnemyType type, float delay)
+	{
+		Enemy enemy = MakeEnemy(type, 0, 100);
+		Engine.Run(delay - 1);
+		enemy.isHitInBody = true;
+		enemy.HitMe();
+		Engine.Run(1.5f);
+		Assert.Equal("Death", enemy.GetAnimation());
+	}
+
+	[Fact]
+	public void EnemyKilledOnTheRunStaysWhereItFell()
+	{
+		Enemy enemy = MakeEnemy(Enemy.EnemyType.RunAndFire, 0, 100);
+		Make("RedDeer", enemy.transform.GetChild(0).gameObject).AddComponent<MeshRenderer>();
+		Engine.Run(1);
+		float x = enemy.transform.GetChild(0).position.x;
+		enemy.animationName = "Run Loop";
+		enemy.HitMe();
+		Engine.Run(0.5f);
+		Assert.InRange(enemy.transform.GetChild(0).position.x, x, x + 0.5f);
+	}
+
 	[Fact]
 	public void EnemyWithoutTypeFiresOnceItsPathEnds()
 	{
