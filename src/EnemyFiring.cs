@@ -56,7 +56,7 @@ public class EnemyFiring : MonoBehaviour {
             fireAudio.transform.GetComponent<AudioSource>().Play();
             // The player is damaged at most once per burst, when the burst ends. Random.Range(3,
             // 8) gives 3..7, so values 5..7 hit the player: 3 out of 5.
-            if (toggleCount >= totalBulletToFire)
+            if (toggleCount >= totalBulletToFire - 1)
             {
                 FiringTime.Stop();
                 selectedBullet = Random.Range(3, 8);

@@ -132,19 +132,19 @@ public class EnemyTests : Host
 		enemy.GetComponent<EnemyFiring>().totalBulletToFire = 3;
 		Engine.Run(2.5f);
 		Assert.Equal(0, Shots(enemy));
-		Engine.Run(3.1f);
-		Assert.Equal(3, Shots(enemy));
+		Engine.Run(2.4f);
+		Assert.Equal(2, Shots(enemy));
 		Assert.Equal(100f, player.health);
-		Engine.Run(1);
-		Assert.Equal(4, Shots(enemy));
+		Engine.Run(0.7f);
+		Assert.Equal(3, Shots(enemy));
 		Assert.Equal(90f, player.health);
 		Engine.Run(10);
-		Assert.Equal(4, Shots(enemy));
+		Assert.Equal(3, Shots(enemy));
 		Engine.Run(1);
-		Assert.Equal(5, Shots(enemy));
+		Assert.Equal(4, Shots(enemy));
 		enemy.isHit = true;
 		Engine.Run(5);
-		Assert.Equal(5, Shots(enemy));
+		Assert.Equal(4, Shots(enemy));
 	}
 
 	[Fact]
