@@ -39,9 +39,10 @@ public class SmoothFollow : MonoBehaviour {
 		// Convert the angle into a rotation
 		Quaternion currentRotation = Quaternion.Euler (0, currentRotationAngle, 0);
 		
-		// Follows the target on X and Z only; the camera keeps its own height, so height and the
-		// damping fields have no effect here.
+		// Follows the target on X and Z, distance behind it along the camera's own heading; the
+		// camera keeps its own height, so height and the damping fields have no effect here.
 		transform.position = target.position;
+		transform.position -= currentRotation * Vector3.forward * distance;
 		transform.position = new Vector3(transform.position.x, currentHeight, transform.position.z);
 		// Always look at the target
 		transform.LookAt (target);

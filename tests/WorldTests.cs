@@ -128,7 +128,8 @@ public class WorldTests : Host
 		Assert.Equal(1f, follow.transform.forward.x, 3);
 		Assert.Equal(3f, smooth.transform.position.x);
 		Assert.Equal(5f, smooth.transform.position.y);
-		Assert.Equal(-1f, smooth.transform.forward.y, 3);
+		Assert.Equal(-6f, smooth.transform.position.z, 3);
+		Assert.Equal(0.894f, smooth.transform.forward.z, 3);
 	}
 
 	[Theory]
