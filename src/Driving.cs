@@ -111,8 +111,8 @@ public class Driving : MonoBehaviour {
 		{
 			lightFunction ();
 		}
-		// jeepSman is only set in Start when CrimeScenePoint exists; without it this check throws.
-		if (mhit.collider.gameObject == sirenButton.gameObject && jeepSman.reachedOnCrimeScene == true)
+		// jeepSman is only set in Start when CrimeScenePoint exists; without it the siren does nothing.
+		if (mhit.collider.gameObject == sirenButton.gameObject && jeepSman != null && jeepSman.reachedOnCrimeScene == true)
 		{                    
 			DoorIsOpen = true;
 		}

@@ -220,10 +220,9 @@ public class Enemy : MonoBehaviour {
 	
 	void Update () {
 		
-        // GameObject.Find returns the first active "enemyhealth" in the scene, which may not be
-        // this enemy's own bar.
-        if (GameObject.Find("enemyhealth") != null)
-            GameObject.Find("enemyhealth").transform.LookAt(target_fps);
+        // Turns this enemy's own health bar to the player.
+        if (transform.Find("enemyhealth") != null)
+            transform.Find("enemyhealth").transform.LookAt(target_fps);
         
         if (isHit == false && GameConstants.isGamePaused == false && GameConstants.isGameOver == false && GameConstants.isFireEnabled==true && GameConstants.isShowingObjective==false)
         {

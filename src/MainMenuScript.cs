@@ -77,9 +77,9 @@ public class MainMenuScript : MonoBehaviour
 
 	private void Update()
 	{
-		// Pressing Escape shows an interstitial (when ads are on) and then the exit prompt; GetKey
-		// repeats both every frame the key is held.
-		if (Input.GetKey(KeyCode.Escape))
+		// Pressing Escape shows an interstitial (when ads are on) and then the exit prompt, once
+		// per press.
+		if (Input.GetKeyDown(KeyCode.Escape))
 		{
 			if (PlayerPrefs.GetInt("RemoveAds", 0) == 0)
 			{

@@ -187,7 +187,7 @@ namespace UnityEngine
 	{
 		static Vector3 mouse;
 		static bool held, wasHeld, down, up;
-		static HashSet<KeyCode> keys = new HashSet<KeyCode>();
+		static HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>(), keysBefore = new HashSet<KeyCode>();
 		static Touch[] touches = new Touch[0];
 
 		public static Vector3 mousePosition { get { return mouse; } }
@@ -195,6 +195,7 @@ namespace UnityEngine
 		public static bool GetMouseButton(int button) { return button == 0 && held; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
 		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
+		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 		public static int touchCount { get { return touches.Length; } }
 		public static Touch GetTouch(int index) { return touches[index]; }
 
@@ -208,6 +209,8 @@ namespace UnityEngine
 			down = held && !wasHeld;
 			up = !held && wasHeld;
 			wasHeld = held;
+			keysDown = new HashSet<KeyCode>(keys.Except(keysBefore));
+			keysBefore = new HashSet<KeyCode>(keys);
 		}
 
 		internal static void Reset()
@@ -215,6 +218,8 @@ namespace UnityEngine
 			mouse = Vector3.zero;
 			held = wasHeld = down = up = false;
 			keys.Clear();
+			keysDown.Clear();
+			keysBefore.Clear();
 			touches = new Touch[0];
 		}
 	}
