@@ -20,6 +20,8 @@ namespace UnityEngine
 		static List<Routine> routines = new List<Routine>();
 		static string pendingLevel;
 		internal static double now, levelStart;
+		/// <summary>True while AddComponent runs a component's constructor.</summary>
+		internal static bool constructing;
 		static int frameCount;
 
 		class Routine { public MonoBehaviour owner; public IEnumerator body; public double wakeAt; public int wakeFrame; }
@@ -280,8 +282,8 @@ namespace UnityEngine
 		/// <summary>Reads the placeholder files under Resources/: a PNG as a texture or sprite of its size, a WAV as a clip.</summary>
 		public static Object Load(string path, Type type)
 		{
-			// As in Unity, no asset loads from a MonoBehaviour's constructor.
-			if (new System.Diagnostics.StackTrace().GetFrames().Any(f => f.GetMethod().IsConstructor && typeof(MonoBehaviour).IsAssignableFrom(f.GetMethod().DeclaringType)))
+			// As in Unity, no asset loads from a component's constructor.
+			if (Engine.constructing)
 				throw new InvalidOperationException("Load is not allowed to be called from a MonoBehaviour constructor");
 			Object asset;
 			if (added.TryGetValue(path, out asset) && (type == null || type.IsInstanceOfType(asset))) return asset;

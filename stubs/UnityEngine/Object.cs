@@ -109,7 +109,10 @@ namespace UnityEngine
 
 		public T AddComponent<T>() where T : Component, new()
 		{
-			var c = new T { gameObject = this };
+			T c;
+			Engine.constructing = true;
+			try { c = new T(); } finally { Engine.constructing = false; }
+			c.gameObject = this;
 			components.Add(c);
 			if (activeInHierarchy) Engine.Awake(c);
 			return c;
