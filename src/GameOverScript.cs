@@ -93,9 +93,9 @@ public class GameOverScript : MonoBehaviour
 		GameConstants.isGameOver = false;
 		currentText = GameConstants.currentObjectiveText;
 		objective.transform.GetComponent<TextMesh>().text = currentText;
-		levelCompleted.SetActive(value: false);
-		levelFailed.SetActive(value: false);
-		levelTimeUp.SetActive(value: false);
+		levelCompleted.SetActive(false);
+		levelFailed.SetActive(false);
+		levelTimeUp.SetActive(false);
 		// Checked before isMissionCompleted, so a wrong kill shows the failed panel even when the
 		// completed flag is also set.
 		if (GameConstants.isWrongKilled)
@@ -112,12 +112,12 @@ public class GameOverScript : MonoBehaviour
 			totalCashEarn = GameConstants.totalCash + rewardPrice;
 			GameConstants.totalCash = totalCashEarn;
 			totalCash.transform.GetComponent<TextMesh>().text = totalCashEarn.ToString();
-			nextButton.SetActive(value: false);
-			levelFailed.SetActive(value: true);
-			restartButton2.SetActive(value: false);
+			nextButton.SetActive(false);
+			levelFailed.SetActive(true);
+			restartButton2.SetActive(false);
 			// The flag is cleared here so the next results screen does not repeat the failure.
 			GameConstants.isWrongKilled = false;
-			mAudioSource1 = base.gameObject.AddComponent<AudioSource>();
+			mAudioSource1 = gameObject.AddComponent<AudioSource>();
 			mAudioSource1.clip = gameOverClip;
 			mAudioSource1.Play();
 			PlayerPrefs.Save();
@@ -132,23 +132,23 @@ public class GameOverScript : MonoBehaviour
 			totalCashEarn = GameConstants.totalCash + rewardPrice;
 			GameConstants.totalCash = totalCashEarn;
 			totalCash.transform.GetComponent<TextMesh>().text = totalCashEarn.ToString();
-			levelCompleted.SetActive(value: true);
-			restartButton.SetActive(value: false);
-			restartButton2.SetActive(value: true);
+			levelCompleted.SetActive(true);
+			restartButton.SetActive(false);
+			restartButton2.SetActive(true);
 			// Cleared so a later failure or time-up is not reported as a completion.
 			GameConstants.isMissionCompleted = false;
 			// The play count grows only on completed missions.
-			int @int = PlayerPrefs.GetInt("GamePlayCount");
-			@int++;
-			PlayerPrefs.SetInt("GamePlayCount", @int);
+			int playCount = PlayerPrefs.GetInt("GamePlayCount");
+			playCount++;
+			PlayerPrefs.SetInt("GamePlayCount", playCount);
 			// The rating prompt appears on completed plays 3, 5, 7 and so on until the player
 			// accepts once; accepting stores RateUs = 1 and stops it.
-			if (PlayerPrefs.GetInt("RateUs") == 0 && @int >= 3 && @int % 2 == 1)
+			if (PlayerPrefs.GetInt("RateUs") == 0 && playCount >= 3 && playCount % 2 == 1)
 			{
-				dialog.SetActive(value: true);
+				dialog.SetActive(true);
 			}
 			Debug.Log("Unlocked Levels are: " + PlayerPrefs.GetInt("unlockedlevels"));
-			mAudioSource1 = base.gameObject.AddComponent<AudioSource>();
+			mAudioSource1 = gameObject.AddComponent<AudioSource>();
 			mAudioSource1.clip = levelCompleteClip;
 			mAudioSource1.Play();
 			PlayerPrefs.Save();
@@ -162,11 +162,11 @@ public class GameOverScript : MonoBehaviour
 			totalCashEarn = GameConstants.totalCash + rewardPrice;
 			GameConstants.totalCash = totalCashEarn;
 			totalCash.transform.GetComponent<TextMesh>().text = totalCashEarn.ToString();
-			levelTimeUp.SetActive(value: true);
-			nextButton.SetActive(value: false);
-			restartButton.SetActive(value: true);
-			restartButton2.SetActive(value: false);
-			mAudioSource1 = base.gameObject.AddComponent<AudioSource>();
+			levelTimeUp.SetActive(true);
+			nextButton.SetActive(false);
+			restartButton.SetActive(true);
+			restartButton2.SetActive(false);
+			mAudioSource1 = gameObject.AddComponent<AudioSource>();
 			mAudioSource1.clip = gameOverClip;
 			mAudioSource1.Play();
 			PlayerPrefs.Save();
@@ -178,14 +178,14 @@ public class GameOverScript : MonoBehaviour
 		// add a second game-over sound on top of the first.
 		if (PlayerPrefs.GetString("GameOver") == "TimeUp")
 		{
-			mAudioSource1 = base.gameObject.AddComponent<AudioSource>();
+			mAudioSource1 = gameObject.AddComponent<AudioSource>();
 			mAudioSource1.clip = gameOverClip;
 			mAudioSource1.Play();
-			timeUp.SetActive(value: true);
-			nextButton.SetActive(value: false);
+			timeUp.SetActive(true);
+			nextButton.SetActive(false);
 			// The restart button takes the place of the hidden next button.
 			restartButton.transform.position = nextButton.transform.position;
-			LevelCompleteObject.SetActive(value: false);
+			LevelCompleteObject.SetActive(false);
 		}
 		if (PlayerPrefs.GetString("GameOver") == "Crash")
 		{
@@ -193,13 +193,13 @@ public class GameOverScript : MonoBehaviour
 			{
 				Debug.Log("Chartboost Call sent");
 			}
-			mAudioSource1 = base.gameObject.AddComponent<AudioSource>();
+			mAudioSource1 = gameObject.AddComponent<AudioSource>();
 			mAudioSource1.clip = gameOverClip;
 			mAudioSource1.Play();
-			nextButton.SetActive(value: false);
+			nextButton.SetActive(false);
 			restartButton.transform.position = nextButton.transform.position;
-			LevelCompleteObject.SetActive(value: false);
-			crash.SetActive(value: true);
+			LevelCompleteObject.SetActive(false);
+			crash.SetActive(true);
 		}
 		if (PlayerPrefs.GetString("GameOver") == "LevelComplete")
 		{
@@ -209,20 +209,20 @@ public class GameOverScript : MonoBehaviour
 			{
 				PlayerPrefs.SetInt("unlockedlevels", PlayerPrefs.GetInt("unlockedlevels") + 1);
 			}
-			mAudioSource2 = base.gameObject.AddComponent<AudioSource>();
+			mAudioSource2 = gameObject.AddComponent<AudioSource>();
 			mAudioSource2.clip = levelCompleteClip;
 			mAudioSource2.Play();
 			if (PlayerPrefs.GetInt("Level") < 10)
 			{
-				levelComplete.SetActive(value: true);
+				levelComplete.SetActive(true);
 			}
 			// Level 10 hides the next button, since no level follows it.
 			if (PlayerPrefs.GetInt("Level") == 10)
 			{
-				levelComplete.SetActive(value: true);
-				nextButton.SetActive(value: false);
+				levelComplete.SetActive(true);
+				nextButton.SetActive(false);
 			}
-			LevelCompleteObject.SetActive(value: true);
+			LevelCompleteObject.SetActive(true);
 		}
 		// Adds this run's "Earning" to the running total once per visit to this screen.
 		totalEarning = PlayerPrefs.GetInt("TotalEarning") + PlayerPrefs.GetInt("Earning");
@@ -270,13 +270,13 @@ public class GameOverScript : MonoBehaviour
 			// The headshot count is reset before any scene change so the next mission starts from
 			// zero.
 			GameConstants.totalHeadshots = 0;
-			loading.SetActive(value: true);
+			loading.SetActive(true);
 			Application.LoadLevel("Level" + GameConstants.levelNo);
 		}
 		if (hit.collider.gameObject == restartButton2.gameObject)
 		{
 			effectAudioSource.PlayOneShot(click);
-			loading.SetActive(value: true);
+			loading.SetActive(true);
 			GameConstants.totalHeadshots = 0;
 			Application.LoadLevel("Level" + GameConstants.levelNo);
 		}
@@ -295,7 +295,7 @@ public class GameOverScript : MonoBehaviour
 		if (hit.collider.gameObject == dialogYesButton.gameObject)
 		{
 			effectAudioSource.PlayOneShot(click);
-			dialog.SetActive(value: false);
+			dialog.SetActive(false);
 			AGameUtils.rateUsLink();
 			PlayerPrefs.SetInt("RateUs", 1);
 			PlayerPrefs.Save();
@@ -312,7 +312,7 @@ public class GameOverScript : MonoBehaviour
 		{
 			Debug.Log("cancel");
 			effectAudioSource.PlayOneShot(click);
-			dialog.SetActive(value: false);
+			dialog.SetActive(false);
 		}
 	}
 }

@@ -52,7 +52,7 @@ public class LevelSelectionScript : MonoBehaviour
 
 	private void Start()
 	{
-		Debug.Log(base.name);
+		Debug.Log(name);
 		if (PlayerPrefs.GetInt("RemoveAds", 0) == 0)
 		{
 			MoPubAds.showAd(MoPubAds._interstitialOnSelectionId);
@@ -71,7 +71,7 @@ public class LevelSelectionScript : MonoBehaviour
 			unlockLevelNum = PlayerPrefs.GetInt("unlockedlevels");
 		}
 		Debug.Log(unlockLevelNum);
-		clickSource = base.gameObject.AddComponent<AudioSource>();
+		clickSource = gameObject.AddComponent<AudioSource>();
 		touchRect = new Rect(0f, 0f, Screen.width, Screen.height);
 		setLevelDefault();
 		// Hides the lock overlay (first child) on the first num level images, so num must not
@@ -103,12 +103,12 @@ public class LevelSelectionScript : MonoBehaviour
 		if (unlockLevelNum >= levelNum)
 		{
 			GameConstants.levelNo = levelNum;
-			loadingImage.SetActive(value: true);
+			loadingImage.SetActive(true);
 			Application.LoadLevel("Level" + GameConstants.levelNo);
 		}
 		else
 		{
-			lockDialog.SetActive(value: true);
+			lockDialog.SetActive(true);
 		}
 	}
 
@@ -121,7 +121,7 @@ public class LevelSelectionScript : MonoBehaviour
 	private void okClickedCalled(GameObject sender)
 	{
 		Debug.Log("this is ok");
-		lockDialog.SetActive(value: false);
+		lockDialog.SetActive(false);
 	}
 
 	private void Update()
@@ -240,7 +240,7 @@ public class LevelSelectionScript : MonoBehaviour
 	{
 		for (int i = 0; i < num; i++)
 		{
-			LevelImages[i].transform.GetChild(0).gameObject.SetActive(value: false);
+			LevelImages[i].transform.GetChild(0).gameObject.SetActive(false);
 		}
 	}
 
@@ -248,7 +248,7 @@ public class LevelSelectionScript : MonoBehaviour
 	{
 		// Touch y counts from the bottom of the screen and Rect y from the top, so y is flipped
 		// before the bounds test.
-		Vector2 position2 = new Vector2(position.x, (float)Screen.height - position.y);
-		return touchRect.Contains(position2);
+		Vector2 flippedPosition = new Vector2(position.x, Screen.height - position.y);
+		return touchRect.Contains(flippedPosition);
 	}
 }

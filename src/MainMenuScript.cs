@@ -85,13 +85,13 @@ public class MainMenuScript : MonoBehaviour
 			{
 				MoPubAds.showAd(MoPubAds._interstitialOnSelectionId);
 			}
-			exitDialog.SetActive(value: true);
+			exitDialog.SetActive(true);
 		}
 		// Runs every frame so the remove-ads button disappears as soon as the purchase flag is
 		// stored.
-		if (PlayerPrefs.GetInt("RemoveAds", 0) == 1 && (bool)GameObject.Find("removeAds"))
+		if (PlayerPrefs.GetInt("RemoveAds", 0) == 1 && GameObject.Find("removeAds"))
 		{
-			GameObject.Find("removeAds").SetActive(value: false);
+			GameObject.Find("removeAds").SetActive(false);
 		}
 	}
 
@@ -133,7 +133,7 @@ public class MainMenuScript : MonoBehaviour
 		Debug.Log("StoreSuccessfullEventListener" + PlayerPrefs.GetInt(GameConstants.remove_Ads_Preference_Tag));
 		PlayerPrefs.SetInt(GameConstants.remove_Ads_Preference_Tag, 1);
 		PlayerPrefs.Save();
-		removeAds.SetActive(value: false);
+		removeAds.SetActive(false);
 	}
 
 	public void Exit_YesButton_OnClickListener(GameObject sender)
@@ -144,7 +144,7 @@ public class MainMenuScript : MonoBehaviour
 
 	public void Exit_NoButton_OnClickListener(GameObject sender)
 	{
-		exitDialog.SetActive(value: false);
+		exitDialog.SetActive(false);
 	}
 
 	public void dialogDown()
