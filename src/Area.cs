@@ -1,6 +1,6 @@
 
 /// <summary>
-/// The kind of post an enemy gunner holds; 0 is the turret gunner.
+/// The kind of post an enemy gunner holds; RotatingMachine is the turret gunner.
 /// </summary>
 public class Area
 {

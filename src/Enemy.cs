@@ -64,7 +64,7 @@ public class Enemy : MonoBehaviour {
         // enemy camera. The child order in the prefab must keep to this.
         deer = transform.GetChild(0);
         prefab_timer = GameObject.FindGameObjectWithTag("Timer");
-        weapon = GameObject.Find(GameConstants.SelectedWeaponName + "");
+        weapon = GameObject.Find(GameConstants.SelectedWeaponName);
 		// Rigidbodies start kinematic, so the bones follow the animation instead of the physics.
 		bones = GetComponentsInChildren<Rigidbody>();
         collidersbones = GetComponentsInChildren<SphereCollider>();
@@ -102,7 +102,6 @@ public class Enemy : MonoBehaviour {
             PlayerPrefs.SetInt("TotalKills", GameConstants.totalKills);
             PlayerPrefs.Save();
             player.SetTotalKills(GameConstants.totalKills);
-            int n = bones.Length;
 
             // A hit during a run or jump plays run_death. The body's X scale is negated first, so
             // the clip plays mirrored.
@@ -173,7 +172,7 @@ public class Enemy : MonoBehaviour {
                     deadEnemyPos = transform.GetChild(0).position;
                     gameObject.transform.Find("enemyhealth").gameObject.SetActive(false);
                     transform.GetChild(0).animation["Death_Head"].speed = .7f;
-                    transform.GetChild(0).animation.Play("Death_Head"); ;
+                    transform.GetChild(0).animation.Play("Death_Head");
                     animationName = "Death_Head";
                     killByBlast = false;
                     // The blast death uses a 1 second delay instead of 2.
@@ -358,7 +357,7 @@ public class Enemy : MonoBehaviour {
         if (isBulletHit == true)
         {
             GameObject body = transform.GetChild(0).gameObject;
-            body.transform.position = new Vector3(deadEnemyPos.x, deadEnemyPos.y, deadEnemyPos.z);
+            body.transform.position = deadEnemyPos;
         }
 
 	}

@@ -49,7 +49,7 @@ public class EnemyWithBazzuka : Enemy
     {
         sound_helihit = (AudioClip)Resources.Load("Sound/Bullet hits the metal", typeof(AudioClip));
         sound_rocketLaunch = (AudioClip)Resources.Load("Sound/rocket launch", typeof(AudioClip));
-        audio_helihit = transform.gameObject.AddComponent<AudioSource>() as AudioSource;
+        audio_helihit = transform.gameObject.AddComponent<AudioSource>();
         audio_helihit.clip = sound_helihit;
         audio_helihit.playOnAwake = false;
         audio_helihit.Stop();
@@ -58,7 +58,7 @@ public class EnemyWithBazzuka : Enemy
         audio_helihit.rolloffMode = AudioRolloffMode.Linear;
 
         prefab_timer = GameObject.FindGameObjectWithTag("Timer");
-        weapon = GameObject.Find(GameConstants.SelectedWeaponName.ToString());
+        weapon = GameObject.Find(GameConstants.SelectedWeaponName);
         warningSign = transform.GetChild(0).FindChild("Sign").gameObject;
 
         bones = GetComponentsInChildren<Rigidbody>();
@@ -107,7 +107,7 @@ public class EnemyWithBazzuka : Enemy
             paths = p;
             transform.gameObject.SetActive(true);
 
-            transform.GetChild(0).animation["Running"].speed = 4; ;
+            transform.GetChild(0).animation["Running"].speed = 4;
         }
     }
     public void SetPathNo(int pno) { pathNo_ = pno; }
@@ -177,9 +177,6 @@ public class EnemyWithBazzuka : Enemy
 
             if (enemyWeapon != null && isStartFiring == true)
             {
-
-                // tempEnemy is computed but not read.
-                Vector3 tempEnemy = new Vector3(enemyWeapon.transform.position.x, -2, 0);
 
                 transform.LookAt(new Vector3(Camera.main.transform.position.x, transform.position.y,Camera.main.transform.position.z));
               

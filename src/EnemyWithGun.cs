@@ -49,7 +49,7 @@ public class EnemyWithGun : Enemy {
 		audio_helihit.rolloffMode = AudioRolloffMode.Linear;
 
 		prefab_timer = GameObject.FindGameObjectWithTag("Timer");
-		weapon = GameObject.Find(GameConstants.SelectedWeaponName.ToString());
+		weapon = GameObject.Find(GameConstants.SelectedWeaponName);
 		warningSign = transform.GetChild(0).FindChild("Sign").gameObject;
 		components = GetComponentsInChildren<Rigidbody>();
 		colliders = GetComponentsInChildren<SphereCollider>();
@@ -175,7 +175,6 @@ public class EnemyWithGun : Enemy {
 			}
 			if (enemyWeapon != null && isStartFiring)
 			{
-				Vector3 weaponPos = new Vector3(enemyWeapon.transform.position.x, -2, 0);
 				transform.LookAt(new Vector3(Camera.main.transform.position.x, transform.position.y, Camera.main.transform.position.z));
 
 				// Toggle switches between phases: the warning (3 s, or 8 to 13 s for a bazooka)
@@ -184,8 +183,7 @@ public class EnemyWithGun : Enemy {
 				if (shootingTimer.Toggle())
 				{ //Firing for 1 - 2 secs (Turret) or 2 (Bazzuka)
 
-					// AreaType value 0 is handled as the turret gunner.
-					if ((int)GetType() == 0)
+					if (GetType() == Area.AreaType.RotatingMachine)
 					{// Turet
 						if (isFireNow)
 						{
@@ -234,10 +232,10 @@ public class EnemyWithGun : Enemy {
 				}
 				// Shots are spaced by fireRate: at 0.1 s that is at most ten per second, fewer if
 				// frames are slower.
-				if (isFireNow && (int)GetType() == 0 && Time.time > nextFire)
+				if (isFireNow && GetType() == Area.AreaType.RotatingMachine && Time.time > nextFire)
 				{// Turet only
 					nextFire = Time.time + fireRate;
-					((AudioSource)this.audio).Play();
+					audio.Play();
 					enemyWeaponSpark.SetActive(true);
 					// Range(0, 10) yields 0 to 9, so only 9 passes: a 10% hit chance.
 					if (UnityEngine.Random.Range(0, 10) > 8)

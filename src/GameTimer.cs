@@ -117,7 +117,7 @@ public class GameTimer : MonoBehaviour
 	{
 		timeDelay = t;
 		// Pixels the bar loses per second; a zero duration gives an infinite rate.
-		offsetx = (float)texture_gameplay_timebar.width / timeDelay;
+		offsetx = texture_gameplay_timebar.width / timeDelay;
 	}
 	
 	public void Increment(float t)
