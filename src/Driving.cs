@@ -24,7 +24,7 @@ public class Driving : MonoBehaviour {
 
 	public float direction = 20f;
 
-	int isListOn = 1;
+	int isLightOn = 1;
 
 	// Use this for initialization
 	void Start () {
@@ -118,21 +118,21 @@ public class Driving : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// isListOn starts at 1, so the first press turns the lights off.
+	/// isLightOn starts at 1, so the first press turns the lights off.
 	/// </summary>
 	public void lightFunction(){
-		if (isListOn == 0) {
+		if (isLightOn == 0) {
 			Debug.Log ("light is on");
 			lightButton.GetComponent<SpriteRenderer>().sprite= (Sprite)Resources.Load("2D/PoliceJeep/light",typeof(Sprite));
 			rightHeadLights.SetActive (true);
 			leftHeadLights.SetActive (true);
-			isListOn = 1;
+			isLightOn = 1;
 		} else {
 			Debug.Log ("light is off");
 			lightButton.GetComponent<SpriteRenderer>().sprite= (Sprite)Resources.Load("2D/PoliceJeep/light2",typeof(Sprite));
 			rightHeadLights.SetActive (false);
 			leftHeadLights.SetActive (false);
-			isListOn = 0;
+			isLightOn = 0;
 		}
 	}
 

@@ -329,11 +329,11 @@ public class Enemy : MonoBehaviour {
                 if (wasPaused == true)
                 {
                     wasPaused = false;
-                    Animation anim1 = transform.GetChild(0).animation;
+                    Animation anim = transform.GetChild(0).animation;
                     // Levels 9 and 10 never have their animation speed changed on pause or resume.
                     if (GameConstants.levelNo != 9 && GameConstants.levelNo != 10)
                     {
-                        foreach (AnimationState state in anim1)
+                        foreach (AnimationState state in anim)
                             state.speed = 1;
                     }
 
@@ -344,10 +344,10 @@ public class Enemy : MonoBehaviour {
         else if(GameConstants.isShowingObjective==false && GameConstants.isFireEnabled==true && GameConstants.isGamePaused==true)
         {
             
-            Animation anim1 = transform.GetChild(0).animation;
+            Animation anim = transform.GetChild(0).animation;
             if (GameConstants.levelNo != 9 && GameConstants.levelNo != 10)
             {
-                foreach (AnimationState state in anim1)
+                foreach (AnimationState state in anim)
                     state.speed = 0;
             }
             wasPaused = true;

@@ -19,7 +19,7 @@ public class EnemyFiring : MonoBehaviour {
     public GameObject fireAudio;
     Enemy enemyScript;
     int selectedBullet;
-    FPS healthDec;
+    FPS player;
 	void Start () {
         prefab_fireEffect.SetActive(false);
 		prefab_timer = GameObject.FindGameObjectWithTag("fireTimer");
@@ -62,8 +62,8 @@ public class EnemyFiring : MonoBehaviour {
                 selectedBullet = Random.Range(3, 8);
                 if (selectedBullet > 4)
                 {
-                     healthDec =  GameObject.Find(GameConstants.SelectedWeaponName).gameObject.GetComponent<FPS>();
-                     healthDec.DoDamage();
+                     player =  GameObject.Find(GameConstants.SelectedWeaponName).gameObject.GetComponent<FPS>();
+                     player.DoDamage();
                 }
                 enemyFireTime.StartTimer();
                 // The first burst starts after StartBeginTime. Later bursts wait StartTimeDelay

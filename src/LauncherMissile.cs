@@ -14,9 +14,7 @@ public class LauncherMissile : MonoBehaviour {
    	void Awake ()
     {
 
-        smokeParticles = Smoke.
-
-        GetComponent<ParticleSystem>();
+        smokeParticles = Smoke.GetComponent<ParticleSystem>();
 
         smokeParticles.startSpeed = 0;
 
