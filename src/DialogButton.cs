@@ -25,7 +25,7 @@ public class DialogButton : MonoBehaviour
 		px = transform.localScale.x;
 		py = transform.localScale.y;
 
-		render = (SpriteRenderer)gameObject.GetComponent<SpriteRenderer>().renderer;
+		render = gameObject.GetComponent<SpriteRenderer>();
 	}
 	
 	public void SetActive(bool s) 

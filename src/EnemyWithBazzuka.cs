@@ -220,8 +220,8 @@ public class EnemyWithBazzuka : Enemy
                         {
 
                             GameObject bullet = (GameObject)Instantiate(enemyWeapon.GetChild(0).gameObject, enemyWeapon.GetChild(0).position, enemyWeapon.GetChild(0).rotation);
-                            Missile missleScript = bullet.GetComponent<Missile>();
-                            missleScript.setTargetObject(weapon);
+                            Missile missileScript = bullet.GetComponent<Missile>();
+                            missileScript.setTargetObject(weapon);
 
                             nextFire = 0;
                             shootingTimer.SetTimeDuration(2);
